@@ -53,11 +53,11 @@ namespace drabevan.Error
 			try
 			{
 				// The log name is checked here; on failure the Application log is used instead.
-				eventLog		= new EventLog(logname);
+				eventLog		= new EventLog(logname, ".", logname);
 			}
 			catch(Exception e)
 			{
-				eventLog		= new EventLog("application");
+				eventLog		= new EventLog("application", ".", "application");
 				// Runs before the handler is registered, so it writes through this instance's
 				// fallback log, not the static handler.
 				reportException("Initialize",e);
@@ -69,7 +69,7 @@ namespace drabevan.Error
 			// Serializes writes from multiple threads on the one EventLog instance.
 			lock (eventLog)
 			{
-				// Writing needs a source registered for the log; otherwise WriteEntry throws.
+				// Writes under the log's own name as the source, which is registered with every log.
 				eventLog.WriteEntry( message, type );
 			}
 		}

@@ -24,8 +24,8 @@ namespace drabevan.Timer
             
             TimeSpan t = now - this.currentDateTime_;
 
-            // 現在時刻の方が大きくなってしまっていれば、次の時間を設定する
-            if ((int)t.TotalSeconds > 0) {
+            // 現在時刻が設定時刻に達していれば、次の時間を設定する
+            if (t.Ticks >= 0) {
                 // Moves to the first step after now. With interval 60, current 10:00:00 and now
                 // 10:02:30, t is 150, chgcnt is 150/60+1 = 3, and the result is 10:03:00.
                 int chgcnt = ((int)t.TotalSeconds / this.interval_) + 1;

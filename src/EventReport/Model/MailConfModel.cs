@@ -206,7 +206,8 @@ namespace drabevan.EventReport.Model
         {
             SmtpClient rc = new SmtpClient(this.smtpHost_, this.smtpPort_);
             // Idle SMTP connections are dropped after one second and are not reused between sends.
-            rc.ServicePoint.MaxIdleTime = 1000;
+            // Mono does not implement ServicePoint, so there the setting is skipped.
+            try { rc.ServicePoint.MaxIdleTime = 1000; } catch (NotImplementedException) { }
             rc.EnableSsl = useSSL_;
             if (smtpauth_) {
                 // Auth without a user name fails before any connection is made. An empty password

@@ -1,8 +1,15 @@
+using System.Xml.Schema;
+using System.Windows.Forms;
 using System.Xml.Serialization;
 using drabevan.Framework.View;
 
 namespace drabevan.Framework.Model
 {
+    /// <summary>
+    /// Takes the file name of the source that was updated.
+    /// </summary>
+    public delegate void SourceUpdateHandler(string filename);
+
     public abstract class BaseModel
     {
         /// <summary>
