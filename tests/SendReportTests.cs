@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using drabevan.Error;
@@ -13,6 +15,8 @@ namespace drabevan.EventReport.Tests
         /// <summary>A report whose one filter takes Error entries of the source with ID 100 from the Application log.</summary>
         public static ReportConfModel ReportWithFilter(string source)
         {
+            // Mono's store holds a log only once a source is registered to it, and the filter reads Application.
+            if (!EventLog.Exists("Application")) EventLog.CreateEventSource("ERTest", "Application");
             ReportConfModel report = new ReportConfModel();
             FilterConfModel filter = (FilterConfModel)report.CreateChildModel();
             filter.Name = "AppErrors";
@@ -84,6 +88,21 @@ namespace drabevan.EventReport.Tests
 
             Assert.False(ReportWithFilter("ERTest").SendReport());
             Assert.Equal(new[] { message }, handler.Messages);
+        }
+
+        [Fact]
+        public void SendReportToAnSmtpPortWhereNothingListensFailsAndReportsTheMailError()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            MailConfModel.Instance = LocalMail(port);
+            RecordingErrHandle handler = new RecordingErrHandle();
+            ErrHandle.SetHandler(handler);
+
+            Assert.False(ReportWithFilter("ERTest").SendReport());
+            Assert.StartsWith("メール送信でエラーが発生しました。[新規イベントレポート]\n", Assert.Single(handler.Messages));
         }
     }
 }

@@ -277,7 +277,7 @@ namespace drabevan.EventReport.Model
                 drabevan.Error.ErrHandle.ReportError(ae.Message);
 				return false;
 			}
-			catch( SystemException se ) {
+			catch( Exception se ) when (se is SystemException || se is System.Net.Mail.SmtpException) {
                 drabevan.Error.ErrHandle.ReportError("メール送信でエラーが発生しました。[" +name_+ "]\n"+se.Message);
 				return false;
 			}
