@@ -1,7 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using drabevan.Error;
@@ -93,11 +91,7 @@ namespace drabevan.EventReport.Tests
         [Fact]
         public void SendReportToAnSmtpPortWhereNothingListensFailsAndReportsTheMailError()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            MailConfModel.Instance = LocalMail(port);
+            MailConfModel.Instance = LocalMail(LocalSmtpServer.FreePort());
             RecordingErrHandle handler = new RecordingErrHandle();
             ErrHandle.SetHandler(handler);
 

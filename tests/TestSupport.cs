@@ -31,16 +31,23 @@ namespace drabevan.EventReport.Tests
         public LocalSmtpServer()
         {
             foreach (string sub in new[] { "new", "cur", "tmp" }) Directory.CreateDirectory(Path.Combine(dir_, sub));
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            Port = FreePort();
             process_ = Process.Start(new ProcessStartInfo("/usr/bin/python3",
                 "-m aiosmtpd -n -l 127.0.0.1:" + Port + " -c aiosmtpd.handlers.Mailbox " + dir_) { UseShellExecute = false });
             for (int i = 0; i < 100; i++) {
                 try { new TcpClient("127.0.0.1", Port).Close(); return; } catch (SocketException) { Thread.Sleep(100); }
             }
             throw new InvalidOperationException("aiosmtpd did not start");
+        }
+
+        /// <summary>A loopback port where nothing listens.</summary>
+        public static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         /// <summary>Waits for the mails that arrive within the timeout and returns their raw text.</summary>
