@@ -54,5 +54,44 @@ namespace drabevan.EventReport.Tests
             Thread.Sleep(first - DateTime.Now + TimeSpan.FromMilliseconds(50));
             Assert.Equal(first.AddSeconds(1), item.GetNextTimeToExec());
         }
+
+        /// <summary>An item due once, as the queue sees it: it does not book itself again.</summary>
+        private class OnceItem : TimerItem
+        {
+            public readonly DateTime Due = DateTime.Now.AddSeconds(1);
+            public readonly ManualResetEvent Fired = new ManualResetEvent(false);
+            public Thread FiredOn;
+            public DateTime? GetNextTimeToExec() { return Due; }
+            public void OnTimeUp(DateTime dateTime) { FiredOn = Thread.CurrentThread; Fired.Set(); }
+        }
+
+        [Fact]
+        public void TimerThreadEndsWhenItsLastItemHasFired()
+        {
+            OnceItem item = new OnceItem();
+            TimeManager.AddTimerItem(item);
+            Assert.True(item.Fired.WaitOne(5000));
+            Assert.True(item.FiredOn.Join(5000));
+        }
+
+        [Fact]
+        public void TimerThreadWaitsForAnItemMonthsAheadAndLetsOnTimeUpRemoveTheLastItems()
+        {
+            IntervalTimerItem far = new IntervalTimerItem(null, 30 * 24 * 3600);
+            bool removed = false;
+            Thread firedOn = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            IntervalTimerItem ticker = new IntervalTimerItem(delegate(TimerItem item, DateTime upTime) {
+                firedOn = Thread.CurrentThread;
+                removed = TimeManager.RemoveTimerItem(far) && TimeManager.RemoveTimerItem(item);
+                done.Set();
+            }, 1);
+            TimeManager.AddTimerItem(far);
+            Thread.Sleep(500); // the timer thread now waits for the far item alone
+            TimeManager.AddTimerItem(ticker);
+            Assert.True(done.WaitOne(5000));
+            Assert.True(removed);
+            Assert.True(firedOn.Join(5000));
+        }
     }
 }

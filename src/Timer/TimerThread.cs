@@ -16,15 +16,19 @@ namespace drabevan.Timer
   {
     public static void AddTimerItem(TimerItem item)
     {
-      getInstance().addTimerItem(item);
-      getInstance().start();
+      // The add and the start are one step under the lock, so a stop in between cannot leave the
+      // item without a thread, and two adds cannot start two threads.
+      lock (locker_) {
+        getInstance().addTimerItem(item);
+        getInstance().start();
+      }
     }
 
     public static bool RemoveTimerItem(TimerItem item)
     {
       bool result = getInstance().removeTimerItem(item);
-      // The thread is stopped only when a remove succeeds and leaves the queue empty; an add that
-      // gives no next time leaves it running.
+      // The thread is stopped only when a remove succeeds and leaves the queue empty; stop checks
+      // the queue again under the lock, so an add in between keeps the thread running.
       if (result == true) {
         if (getInstance().timerQueue_.Count == 0)
           getInstance().stop();
@@ -58,12 +62,19 @@ namespace drabevan.Timer
 
     private void stop()
     {
-      // Join waits with no time limit, so calling stop from inside OnTimeUp would block forever on
-      // the thread's own join.
-      if (myThread_ != null) {
-        terminateSignal.Set();
-        myThread_.Join(joinTimeout);
-        myThread_ = null;
+      Thread thread = null;
+      lock (locker_) {
+        if (timerQueue_.Count == 0) {
+          thread = myThread_;
+          myThread_ = null;
+          terminateSignal.Set();
+        }
+      }
+      // Join waits with no time limit outside the lock, which OnTimeUp may need; a stop from
+      // inside OnTimeUp does not join its own thread, which ends at the top of its loop.
+      if (thread != null) {
+        if (thread != Thread.CurrentThread)
+          thread.Join(joinTimeout);
         Debug.Write("TimerThread stop\n");
       }
     }
@@ -86,15 +97,24 @@ namespace drabevan.Timer
     private void threadFunc()
     {
       while (true) {
+        // A stopped thread ends here, and so does one whose last item has fired.
+        lock (locker_) {
+          if (myThread_ != Thread.CurrentThread)
+            break;
+          if (timerQueue_.Count == 0) {
+            myThread_ = null;
+            break;
+          }
+        }
         DateTime now = DateTime.Now;
         int waitTime = getWaitSeconds(now);
-        // Wait_Timeout falls through to the due check below; an update restarts the loop so the
-        // wait is recomputed from the new head.
+        // Wait_Timeout falls through to the due check below; an update or a stop restarts the loop
+        // so the wait is recomputed from the new head, or the thread ends at the top.
         if (waitTime != 0) {
           Debug.Write("Thread: wait " + waitTime.ToString() + " secounds\n");
           WaitResult ret = waitEvent(waitTime);
           if (ret == WaitResult.Wait_Terminate) {
-            break;
+            continue;
           }
           if (ret == WaitResult.Wait_DataUpdate) {
             continue;
@@ -121,7 +141,7 @@ namespace drabevan.Timer
     {
       DateTime? dateTime = timerQueue_.PeekItemTime();
       // -1 equals Timeout.Infinite, so an empty queue makes the thread wait until an add, remove
-      // or stop signal.
+      // or stop signal; the thread ends at the top of its loop while the queue is empty.
       if (dateTime == null) 
         return -1;
       // Zero skips the wait and goes straight to popping the overdue entry.
@@ -138,9 +158,10 @@ namespace drabevan.Timer
       // pending update.
       EventWaitHandle[] handles = new EventWaitHandle[] { terminateSignal, updateSignal };
       // Seconds become milliseconds here; Infinite must stay -1, since -1000 would be an invalid
-      // timeout.
+      // timeout. A wait past int.MaxValue milliseconds (about 24 days) is cut there, and the loop
+      // waits again.
       if (timeout != Timeout.Infinite) {
-        timeout *= 1000;
+        timeout = (int)Math.Min(timeout * 1000L, int.MaxValue);
       }
       int index = WaitHandle.WaitAny(handles, timeout, false);
 
@@ -222,18 +243,20 @@ namespace drabevan.Timer
 
       public bool RemoveItem(TimerItem item)
       {
-        // Unlike the other queue methods this one takes no lock, and it returns right after
-        // editing so the key enumeration is not resumed.
-        foreach (DateTime key in this.Keys) {
-          List<TimerItem> values = this[key];
-          if (values.Contains(item)) {
-            values.Remove(item);
-            if (values.Count == 0)
-              Remove(key);
-            return true;
+        // Locked like the other queue methods; it returns right after editing so the key
+        // enumeration is not resumed.
+        lock (this) {
+          foreach (DateTime key in this.Keys) {
+            List<TimerItem> values = this[key];
+            if (values.Contains(item)) {
+              values.Remove(item);
+              if (values.Count == 0)
+                Remove(key);
+              return true;
+            }
           }
+          return false;
         }
-        return false;
       }
     }
 
