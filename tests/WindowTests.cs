@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -47,6 +48,11 @@ namespace drabevan.EventReport.Tests
                 field<TextBox>(applet, "txtSender").Text = "er@localhost";
                 tree.SelectedNode = reportNode;
                 Assert.Equal("日次レポート", field<TextBox>(applet, "txtName").Text);
+                field<RadioButton>(applet, "rbtnDayOfWeek").Checked = true;
+                field<CheckBox>(applet, "chkMonday").Checked = true;
+                reportNode.ContextMenuStrip.Show(tree, Point.Empty);
+                reportNode.ContextMenuStrip.Close();
+                Assert.Equal(new[] { System.DayOfWeek.Monday }, applet.RootModel.Reports[0].DayOfWeek);
                 Assert.True(applet.Modified);
                 ToolStripMenuItem file = (ToolStripMenuItem)form.MainMenuStrip.Items[0];
                 item(file.DropDown, "保存(&S)").PerformClick();

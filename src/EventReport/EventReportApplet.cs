@@ -155,19 +155,6 @@ namespace drabevan.EventReport
 
 
 		/// <summary>
-		/// 右クリックでコンテキストメニューが開く前に、表示中の編集内容をモデルに反映します。
-		/// メニューのコマンド(送信テストなど)が最新の入力を使用するためです。
-		/// </summary>
-		private void treeView_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
-		{
-			if (e.Button == MouseButtons.Right && editControl_ != null)
-			{
-				editControl_.updateComponentData();
-			}
-		}
-
-
-		/// <summary>
 		/// アイドル時に編集コントロールの状態を更新します。
 		/// </summary>
 		private void onIdle(object sender, EventArgs e)
@@ -208,7 +195,6 @@ namespace drabevan.EventReport
 			this.treeView.Size = new System.Drawing.Size(200, 360);
 			this.treeView.TabIndex = 0;
 			this.treeView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeView_AfterSelect);
-			this.treeView.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.treeView_NodeMouseClick);
 			// 
 			// pnlEdit
 			// 

@@ -56,6 +56,8 @@ namespace drabevan.Framework.Control
             try {
                 changeMethod();
                 this.model_.Service.WaitForStatus(status, statusTimeout_);
+                // The startup mode chosen but not yet saved is kept in the model, not reset.
+                updateComponentData();
                 setComponentData();
             }
             finally {

@@ -56,7 +56,10 @@ namespace drabevan.Framework.Model
 				serviceController_	= new ServiceController(serviceName, machineName);
 				// The registry "Start" value is stored as a DWORD and cast straight to the enum,
 				// so the mode shown matches what the service control manager reads at boot.
-				startMode_			= (ServiceStartMode)getStartModeKey(false).GetValue("Start");
+				using (RegistryKey key = getStartModeKey(false))
+				{
+					startMode_		= (ServiceStartMode)key.GetValue("Start");
+				}
 				node_				= new ServiceNode(this);
 			}
 			catch (InvalidOperationException _e)
@@ -76,7 +79,10 @@ namespace drabevan.Framework.Model
 		{
 			// Opens the key writable; this needs administrator rights on HKLM, and on failure
 			// Modified stays true.
-			getStartModeKey(true).SetValue("Start", (int)startMode_, RegistryValueKind.DWord);
+			using (RegistryKey key = getStartModeKey(true))
+			{
+				key.SetValue("Start", (int)startMode_, RegistryValueKind.DWord);
+			}
 			Modified	= false;
 		}
 
@@ -89,8 +95,10 @@ namespace drabevan.Framework.Model
 		private RegistryKey getStartModeKey(bool update)
 		{
 			// Returns null when the service key does not exist, so callers dereferencing the
-			// result then throw NullReferenceException.
-			return Registry.LocalMachine.OpenSubKey(
+			// result then throw NullReferenceException. The key is read on the service's own machine.
+			RegistryKey machine	= serviceController_.MachineName == "." ? Registry.LocalMachine
+				: RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, serviceController_.MachineName);
+			return machine.OpenSubKey(
 				@"SYSTEM\CurrentControlSet\Services\" + serviceController_.ServiceName, update);
 		}
 

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 
 using drabevan.Framework.Model;
+using drabevan.Framework.Control;
 
 namespace drabevan.Framework.View
 {
@@ -63,10 +64,33 @@ namespace drabevan.Framework.View
 			BaseNode focus  = TreeView.SelectedNode as BaseNode;
 			if (focus != null && focus.Model != null)
 			{
-				// Copies the edit screen's values into the model before the menu acts, so commands
-				// see the latest input.
-				focus.Model.GetEditControl().updateComponentData();
+				// Copies the shown edit screen's values into the model before the menu acts, so
+				// commands see the latest input.
+				BaseEditControl shown = findEditControl(TreeView.Parent);
+				if (shown != null)
+				{
+					shown.updateComponentData();
+				}
 			}
+		}
+
+
+		/// <summary>
+		/// ツリーの横に表示中の編集コントロールを探します。
+		/// </summary>
+		/// <param name="parent">探すコントロール。</param>
+		/// <returns>編集コントロール。無い場合はnull。</returns>
+		private static BaseEditControl findEditControl(System.Windows.Forms.Control parent)
+		{
+			foreach (System.Windows.Forms.Control child in parent.Controls)
+			{
+				BaseEditControl found	= child as BaseEditControl ?? findEditControl(child);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
 		}
 
 	}
