@@ -52,6 +52,8 @@ namespace drabevan.EventReport.Tests
             ReportConfModel report = ReportWithFilter(source);
             report.LastSendTime = DateTime.Now.AddSeconds(-1);
             new EventLog("Application", ".", source).WriteEntry("match-" + tag, EventLogEntryType.Error, 100);
+            // Event ID 100 in an instance ID that carries a qualifier bit, as many system events do.
+            new EventLog("Application", ".", source).WriteEvent(new EventInstance(0x40000064, 0, EventLogEntryType.Error), "qualifier-" + tag);
             new EventLog("Application", ".", source).WriteEntry("type-" + tag, EventLogEntryType.Warning, 100);
             new EventLog("Application", ".", source).WriteEntry("id-" + tag, EventLogEntryType.Error, 101);
             new EventLog("Application", ".", source + "x").WriteEntry("source-" + tag, EventLogEntryType.Error, 100);
@@ -65,7 +67,8 @@ namespace drabevan.EventReport.Tests
                 Assert.Contains("Subject: AppErrors", mail);
                 string body = Body(mail);
                 Assert.Contains("match-" + tag, body);
-                Assert.Contains("イベントID: 100", body);
+                Assert.Contains("qualifier-" + tag, body);
+                Assert.Equal(2, Regex.Matches(body, "イベントID: 100\n").Count);
                 Assert.DoesNotMatch("(type|id|source|log)-" + tag, body);
             }
         }

@@ -86,7 +86,7 @@ namespace drabevan.EventReport.Control
             if (model.ID != null)
             {
                 this.chkEventID.Checked = true;
-                // numEventID has a maximum of 10000, so a larger stored ID throws here.
+                // numEventID goes up to 65535, the largest event ID.
                 this.numEventID.Value = (decimal)((int)model.ID);
             }
             else
@@ -315,7 +315,7 @@ namespace drabevan.EventReport.Control
             // 
             this.numEventID.Location = new System.Drawing.Point(7, 284);
             this.numEventID.Maximum = new decimal(new int[] {
-            10000,
+            65535,
             0,
             0,
             0});

@@ -103,32 +103,34 @@ namespace drabevan.EventReport.Model
         public string createReport(DateTime lastSendTime)
         {
             StringBuilder wRc = new StringBuilder();
-            EventLog eventLog = new EventLog(this.LogName);
+            using (EventLog eventLog = new EventLog(this.LogName)) {
 
-            //ログ種別取得
-            foreach (EventLogEntry entry in eventLog.Entries) {
-                // 最終送信時刻以下は無視
-                if (entry.TimeGenerated < lastSendTime) {
-                    continue;
+                //ログ種別取得
+                foreach (EventLogEntry entry in eventLog.Entries) {
+                    // 最終送信時刻以下は無視
+                    if (entry.TimeGenerated < lastSendTime) {
+                        continue;
+                    }
+
+                    // 取得対象ログ種別に含まれない場合無視
+                    if (logType_.Contains(entry.EntryType) == false) {
+                        continue;
+                    }
+
+                    // 取得対象ソース＝指定されている かつ 一致しない場合無視
+                    if (this.source_ != null && this.source_ != entry.Source) {
+                        continue;
+                    }
+
+                    // 取得対象ID＝指定されている かつ 一致しない場合無視
+                    // イベントビューアに表示されるIDは、InstanceIdの下位16ビット
+                    if (id_.HasValue && id_ != (entry.InstanceId & 0xFFFF)) {
+                        continue;
+                    }
+
+                    wRc.Append(this.createEventLogMsg(entry));
                 }
-
-                // 取得対象ログ種別に含まれない場合無視
-                if (logType_.Contains(entry.EntryType) == false) {
-                    continue;
-                }
-
-                // 取得対象ソース＝指定されている かつ 一致しない場合無視
-                if (this.source_ != null && this.source_ != entry.Source) {
-                    continue;
-                }
-
-                // 取得対象ID＝指定されている かつ 一致しない場合無視
-                if (id_.HasValue && id_ != entry.InstanceId) {
-                    continue;
-                }
-
-                wRc.Append(this.createEventLogMsg(entry));
-            }                
+            }
 
             return wRc.ToString();
         }
@@ -146,7 +148,7 @@ namespace drabevan.EventReport.Model
             wMsg.Append(String.Format("時刻: {0:HH:mm:ss}\n", entry.TimeGenerated));
             wMsg.Append(String.Format("種類: {0:s}\n", entry.EntryType.ToString()));
             wMsg.Append(String.Format("ソース: {0:s}\n", entry.Source));
-            wMsg.Append(String.Format("イベントID: {0:d}\n", entry.InstanceId));
+            wMsg.Append(String.Format("イベントID: {0:d}\n", entry.InstanceId & 0xFFFF));
             // Carriage returns are removed so each line ends in a single \n, the same as the
             // header lines.
             wMsg.Append( entry.Message.Replace("\r", "" ) );
