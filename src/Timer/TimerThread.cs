@@ -178,7 +178,8 @@ namespace drabevan.Timer
     private static object locker_ = new object();
 
     /// <summary>
-    /// The lock only guards creation; the returned instance's own fields are used without it.
+    /// The lock guards creation here; the thread's start and stop take it too, and the queue has a
+    /// lock of its own.
     /// </summary>
     private static TimeManager getInstance()
     {
