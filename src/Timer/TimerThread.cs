@@ -121,9 +121,9 @@ namespace drabevan.Timer
           }
         }
         // Check Data
-        DateTime? timerQueueItem = timerQueue_.PeekItemTime();
-        if (timerQueueItem.HasValue) {
-          if (timerQueueItem.Value <= now) {
+        DateTime? itemTime = timerQueue_.PeekItemTime();
+        if (itemTime.HasValue) {
+          if (itemTime.Value <= now) {
             // The whole list at the head time is taken, so all items due at the same moment fire
             // together in insertion order.
             List<TimerItem> itemList = timerQueue_.PopItem();

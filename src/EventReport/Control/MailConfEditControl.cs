@@ -210,9 +210,9 @@ namespace drabevan.EventReport.Control
 		{
 			// Modify and delete need a selected address; the credential fields are usable only
 			// with SMTP authentication on.
-			bool focused	= lstAddress.SelectedIndex >= 0;
-			btnMod.Enabled	= focused;
-			btnDel.Enabled	= focused;
+			bool selected	= lstAddress.SelectedIndex >= 0;
+			btnMod.Enabled	= selected;
+			btnDel.Enabled	= selected;
 			bool smtpAuth	= chkSmtpAuth.Checked;
 			lblSmtpUser.Enabled	= smtpAuth;
 			lblSmtpPass.Enabled	= smtpAuth;

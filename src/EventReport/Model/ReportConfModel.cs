@@ -227,12 +227,12 @@ namespace drabevan.EventReport.Model
 			return model;
 		}
 		public bool RemoveChildModel(BaseModel model) {
-			FilterConfModel serviceModel = model as FilterConfModel;
-			if(serviceModel==null)
+			FilterConfModel filterModel = model as FilterConfModel;
+			if(filterModel==null)
 				return false;
-			if(false==filters_.Contains(serviceModel))
+			if(false==filters_.Contains(filterModel))
 				return false;
-			filters_.Remove(serviceModel);
+			filters_.Remove(filterModel);
 			Modified = true;
 			return true;
 		}

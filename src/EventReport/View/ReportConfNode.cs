@@ -29,9 +29,9 @@ namespace drabevan.EventReport.View
 
     private ToolStripMenuItem addNewFilterMenu()
     {
-      ToolStripMenuItem addNewRule = new ToolStripMenuItem();
-      addNewRule.Text = "フィルタ追加";
-      addNewRule.Click += (object sender, EventArgs e) =>
+      ToolStripMenuItem addFilter = new ToolStripMenuItem();
+      addFilter.Text = "フィルタ追加";
+      addFilter.Click += (object sender, EventArgs e) =>
       {
         ReportConfModel model = (ReportConfModel)Model;
         FilterConfModel newModel = (FilterConfModel)model.CreateChildModel();
@@ -40,8 +40,8 @@ namespace drabevan.EventReport.View
         this.Nodes.Add(newModel.Node);
         this.TreeView.SelectedNode = newModel.Node;
       };
-      addNewRule.ImageIndex = 4;
-      return addNewRule;
+      addFilter.ImageIndex = 4;
+      return addFilter;
     }
     private ToolStripMenuItem addNewReportMenu()
     {
