@@ -39,7 +39,7 @@ namespace drabevan.Timer
     /////////////////////////////////////////////////////////////////////////
     // private member
 
-    private const int joinTimeout = -1;
+    private const int joinTimeout = Timeout.Infinite;
     private EventWaitHandle updateSignal = null;
     private EventWaitHandle terminateSignal = null;
     private Thread myThread_ = null;
@@ -140,10 +140,10 @@ namespace drabevan.Timer
     private int getWaitSeconds(DateTime now)
     {
       DateTime? dateTime = timerQueue_.PeekItemTime();
-      // -1 equals Timeout.Infinite, so an empty queue makes the thread wait until an add, remove
-      // or stop signal; the thread ends at the top of its loop while the queue is empty.
+      // An empty queue makes the thread wait until an add, remove or stop signal; the thread ends
+      // at the top of its loop while the queue is empty.
       if (dateTime == null) 
-        return -1;
+        return Timeout.Infinite;
       // Zero skips the wait and goes straight to popping the overdue entry.
       if (dateTime.Value < now)
         return 0;

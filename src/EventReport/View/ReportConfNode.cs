@@ -40,7 +40,7 @@ namespace drabevan.EventReport.View
         this.Nodes.Add(newModel.Node);
         this.TreeView.SelectedNode = newModel.Node;
       };
-      addFilter.ImageIndex = 4;
+      addFilter.ImageIndex = (int)EventReportApplet.IconIndex.FILTER;
       return addFilter;
     }
     private ToolStripMenuItem addNewReportMenu()
@@ -78,7 +78,7 @@ namespace drabevan.EventReport.View
           this.Parent.Nodes.Remove(this);
         }
       };
-      menu.ImageIndex = 5;
+      menu.ImageIndex = (int)EventReportApplet.IconIndex.DELETE;
       return menu;
     }
     private ToolStripMenuItem testReportMenu()
