@@ -87,7 +87,7 @@ namespace drabevan.EventReport.Control
             {
                 this.chkEventID.Checked = true;
                 // numEventID goes up to 65535, the largest event ID.
-                this.numEventID.Value = (decimal)((int)model.ID);
+                this.numEventID.Value = (int)model.ID;
             }
             else
             {
